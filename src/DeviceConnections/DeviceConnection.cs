@@ -84,7 +84,7 @@ namespace DeviceConnections
             Console.WriteLine(message + " (" + error.Message + ")");
         }
 
-        public string GetStringFromLastError()
+        protected string GetStringFromLastError()
         {
             switch (_lastError)
             {
