@@ -317,7 +317,7 @@ namespace LedPanelConnector
                 time[5] = Convert.ToByte(dateTimePriorTimeZoneConversion.Month);
                 time[6] = Convert.ToByte(dateTimePriorTimeZoneConversion.Year - 2000);
                 ret = CP5200.CP5200_Net_SetTime((byte)1, time);
-                return true;
+                return ret >= 0;
             }
             catch (System.Exception)
             {
@@ -1124,7 +1124,6 @@ namespace LedPanelConnector
             Color objColor = System.Drawing.ColorTranslator.FromHtml(color);
             int colorLed = GetColor(objColor);
             int mode = 1;
-            width = 200;
             int[] rcWins = new int[8];
             GetSplitWnd(rcWins, width, height);
             IntPtr ptr = Marshal.StringToHGlobalAnsi(text);

@@ -100,7 +100,7 @@ namespace LedPanelConnector.Tests
             panel.ConnectEthernet();
 
             Assert.True(panel.SendStaticTextLedPanel(1, "Gate 2", "#00FF00", 12, 64, 32));
-            Assert.Contains("CP5200 127.0.0.1:5200 window 1 shows \"Gate 2\" colour 00FF00 font 12 area 0,0 100x32", _output.ToString());
+            Assert.Contains("CP5200 127.0.0.1:5200 window 1 shows \"Gate 2\" colour 00FF00 font 12 area 0,0 32x32", _output.ToString());
         }
 
         [Fact]
