@@ -293,9 +293,6 @@ namespace LedPanelConnector
                 int ret;
                 byte[] time = new byte[7];
 
-                string s = string.Format(@".\temp\capture{0:D}.bmp", nIndex++);
-                IntPtr ptr = Marshal.StringToHGlobalAnsi(s);
-
                 DateTime dateTimePriorTimeZoneConversion = DateTime.Now;
                 if (timeZoneGMT <= 12 && timeZoneGMT >= -12)
                 {
@@ -1198,6 +1195,5 @@ namespace LedPanelConnector
         {
             return true;
         }
-        private static int nIndex = 1;
     }
 }
