@@ -1124,7 +1124,7 @@ namespace LedPanelConnector
             int[] rcWins = new int[8];
             GetSplitWnd(rcWins, width, height);
             IntPtr ptr = Marshal.StringToHGlobalAnsi(text);
-            int ret = CP5200.CP5200_Net_SendStatic(Convert.ToByte(1), window, Marshal.StringToHGlobalAnsi(text), colorLed, font, mode, 0, 0, rcWins[2] - rcWins[0], rcWins[3] - rcWins[1]);
+            int ret = CP5200.CP5200_Net_SendStatic(Convert.ToByte(1), window, ptr, colorLed, font, mode, 0, 0, rcWins[2] - rcWins[0], rcWins[3] - rcWins[1]);
 
             if (ret >= 0)
             {
