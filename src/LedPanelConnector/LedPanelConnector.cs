@@ -1076,7 +1076,6 @@ namespace LedPanelConnector
 
         private int getFontSizeStyle(int fSize, int fStyle)
         {
-            int ret = 0;
             string sStyle = Convert.ToString(fStyle, 2);
             byte[] bFontStyle = new byte[4];
             if (sStyle.Length == 1)
@@ -1088,9 +1087,7 @@ namespace LedPanelConnector
             bFontStyle[1] = Convert.ToByte(0);
             bFontStyle[2] = Convert.ToByte(sStyle + "01111", 2);
             bFontStyle[3] = Convert.ToByte(0);
-            ret = BitConverter.ToInt32(bFontStyle, 0);
-
-            return ret;
+            return BitConverter.ToInt32(bFontStyle, 0);
         }
 
         public override bool SendTextLedPanel(int window, string text, string color, int font)
