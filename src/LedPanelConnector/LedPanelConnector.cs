@@ -88,7 +88,7 @@ namespace LedPanelConnector
                 }
                 else
                 {
-                    uint ip = GetIP(Ip.ToString());
+                    uint ip = GetIP(Ip);
                     uint mask = GetIP("255.255.255.255");
                     if (ip != 0 && mask != 0)
                         ret = CP5200.CP5200_Net_Init(ip, Port, mask, m_nTimeout);
@@ -313,7 +313,7 @@ namespace LedPanelConnector
                 time[4] = Convert.ToByte(dateTimePriorTimeZoneConversion.Day);
                 time[5] = Convert.ToByte(dateTimePriorTimeZoneConversion.Month);
                 time[6] = Convert.ToByte(dateTimePriorTimeZoneConversion.Year - 2000);
-                ret = CP5200.CP5200_Net_SetTime((byte)1, time);
+                ret = CP5200.CP5200_Net_SetTime(1, time);
                 return ret >= 0;
             }
             catch (System.Exception)
@@ -1101,7 +1101,7 @@ namespace LedPanelConnector
             int stay = 3;
             int swipe = 1;
             IntPtr ptr = Marshal.StringToHGlobalAnsi(text);
-            int ret = CP5200.CP5200_Net_SendText((byte)1, window, ptr, colorLed, fontStyle, mode, speed, stay, swipe);
+            int ret = CP5200.CP5200_Net_SendText(1, window, ptr, colorLed, fontStyle, mode, speed, stay, swipe);
             if (ret >= 0)
             {
                 return true;
@@ -1121,7 +1121,7 @@ namespace LedPanelConnector
             int[] rcWins = new int[8];
             GetSplitWnd(rcWins, width, height);
             IntPtr ptr = Marshal.StringToHGlobalAnsi(text);
-            int ret = CP5200.CP5200_Net_SendStatic(Convert.ToByte(1), window, ptr, colorLed, font, mode, 0, 0, rcWins[2] - rcWins[0], rcWins[3] - rcWins[1]);
+            int ret = CP5200.CP5200_Net_SendStatic(1, window, ptr, colorLed, font, mode, 0, 0, rcWins[2] - rcWins[0], rcWins[3] - rcWins[1]);
 
             if (ret >= 0)
             {
@@ -1151,7 +1151,7 @@ namespace LedPanelConnector
             int[] rcWins = new int[8];
             GetSplitWnd(rcWins, width, height);
             InitComm();
-            ret = CP5200.CP5200_Net_SendPicture(Convert.ToByte(1), window, 0, 0, rcWins[2 + (window * 4)] - rcWins[window * 4], rcWins[3 + (window * 4)] - rcWins[1 + (window * 4)], Marshal.StringToHGlobalAnsi(picture), 1, 0, 3, 0);
+            ret = CP5200.CP5200_Net_SendPicture(1, window, 0, 0, rcWins[2 + (window * 4)] - rcWins[window * 4], rcWins[3 + (window * 4)] - rcWins[1 + (window * 4)], Marshal.StringToHGlobalAnsi(picture), 1, 0, 3, 0);
 
             if (ret >= 0)
             {
